@@ -248,9 +248,9 @@ public class Script : MonoBehaviour
             }
 
             //fills in extra values that aren't in the schedule
-            currentTimesHours[18] = 0;
+            currentTimesHours[18] = 24;
             currentTimesMins[18] = 0;
-            currentTimesHours[19] = 0;
+            currentTimesHours[19] = 24;
             currentTimesMins[19] = 0;
         }
 
