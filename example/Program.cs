@@ -83,7 +83,7 @@ public static class Program
         return true;
     }
 
-    static void Frame(Script board, bool held, bool released)
+    public static void Frame(Script board, bool held, bool released)
     {
         Input.mouseHeld = held;
         Input.mouseReleased = released;
