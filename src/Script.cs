@@ -117,6 +117,14 @@ public class Script : MonoBehaviour
     //main logic for bells
     public void checkTimes()
     {
+        //check if the clock is back before the last bell rung, as it is after midnight
+        if (index >= 0 && fullTime < secondsAtTime(currentTimesHours[index], currentTimesMins[index]))
+        {
+            //start the day over
+            resetPeriod();
+            ringed = false;
+        }
+
         //check for end of day
         if (index != 19)
         {

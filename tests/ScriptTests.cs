@@ -110,12 +110,16 @@ public class ScriptTests
     {
         var board = Board("Hybrid Schedule", 8, 0);
         At(board, 8, 1, 59);
-        //index 19 keeps Update's checkTimes, which reads the real clock, out of the way
+        //Update's checkTimes reads the real clock: from index 19 it moves to the real period without
+        //clearing ringed, and with every bell off it rings nothing
         board.index = 19;
+        foreach (var toggle in board.toggles)
+            toggle.isOn = false;
         board.Sliderdelay.value = 5;
         Program.Frame(board, true, false);
         Program.Frame(board, false, true);
         Assert.Equal("5 second delay", board.sliderText.text);
+        board.toggles[1].isOn = true;
         board.index = 0;
         At(board, 8, 1, 59);
         Assert.Equal(2, Rings);
@@ -125,13 +129,13 @@ public class ScriptTests
     public void PickingAnotherScheduleRefreshesRowsAndPeriodOnRelease()
     {
         var board = Board("Hybrid Schedule", 0, 0);
-        board.index = 19;
         Program.Frame(board, true, false);
         board.scheduleType.text = "Full remote Schedule";
         Assert.Equal("7:28 - 8:02", board.text[0].text);
+        board.highlight.position = new Vector3(0, 100, 0);
         Program.Frame(board, false, true);
         Assert.Equal("9:30 - 10:00", board.text[0].text);
-        Assert.NotEqual(19, board.index);
+        Assert.NotEqual(100, board.highlight.position.y);
     }
 
     [Fact]
@@ -149,12 +153,16 @@ public class ScriptTests
     }
 
     [Fact]
-    public void NothingRingsAfterTheDaysLastBell()
+    public void NothingRingsAfterTheDaysLastBellUntilTheNextDay()
     {
         var board = Board("Hybrid Schedule", 13, 17);
         Assert.Equal((19, 0.0), (board.index, board.period));
         At(board, 23, 59, 59);
         Assert.Equal(0, Rings);
+        At(board, 0, 0, 0);
+        Assert.Equal(-1, board.index);
+        At(board, 7, 27, 59);
+        Assert.Equal(1, Rings);
     }
 
     [Fact]
@@ -166,5 +174,10 @@ public class ScriptTests
         Assert.Equal((1, 2), (Rings, board.index));
         board = Board("Full remote Schedule", 23, 59);
         Assert.Equal(17, board.index);
+        //row 10's toggle is on, so its bell at midnight rings ahead; the next day's first bell still rings
+        At(board, 23, 59, 59);
+        At(board, 0, 0, 0);
+        At(board, 9, 29, 59);
+        Assert.Equal((3, -1), (Rings, board.index));
     }
 }
