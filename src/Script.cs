@@ -17,8 +17,8 @@ public class Script : MonoBehaviour
     public TextMesh debugText;
     int[] currentTimesHours = new int[20];
     int[] currentTimesMins = new int[20];
-    string temp;
-    int temp2;
+    string lastScheduleType;
+    int lastDelay;
     public Transform highlight;
 
     bool ringed;
@@ -81,7 +81,7 @@ public class Script : MonoBehaviour
             sliderText.text = Sliderdelay.value + " second delay";
 
             //if slider value changes
-            if (temp2 != (int) Sliderdelay.value)
+            if (lastDelay != (int) Sliderdelay.value)
             {
                 //reset bell
                 ringed = false;
@@ -95,7 +95,7 @@ public class Script : MonoBehaviour
             sliderText.text = Sliderdelay.value + " second delay";
 
             //if schedule is changed
-            if (!scheduleType.text.Equals(temp))
+            if (!scheduleType.text.Equals(lastScheduleType))
             {
                 //refresh schedule
                 updateTimes();
@@ -104,8 +104,8 @@ public class Script : MonoBehaviour
         }
 
         //save values for the next frame to compare
-        temp = scheduleType.text;
-        temp2 = (int) Sliderdelay.value;
+        lastScheduleType = scheduleType.text;
+        lastDelay = (int) Sliderdelay.value;
     }
 
     //converts time values to seconds.
