@@ -196,7 +196,7 @@ public class Script : MonoBehaviour
         }
 
         //positions the highlighter to your current period
-        highlight.transform.position = new Vector3(highlight.transform.position.x, (float) (-0.776714285714*((float) period - 1) + 2.966), highlight.transform.position.z);
+        highlight.transform.position = new Vector3(highlight.transform.position.x, (float) (-0.776714285714*(period - 1) + 2.966), highlight.transform.position.z);
     }
 
 
