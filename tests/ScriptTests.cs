@@ -110,9 +110,10 @@ public class ScriptTests
     {
         var board = Board("Hybrid Schedule", 8, 0);
         At(board, 8, 1, 59);
-        //Update's checkTimes reads the real clock: from index 19 it moves to the real period without
-        //clearing ringed, and with every bell off it rings nothing
-        board.index = 19;
+        //Update's checkTimes reads the real clock: at the real period it neither moves on nor clears
+        //ringed, and with every bell off it rings nothing
+        board.FixClock();
+        board.resetPeriod();
         foreach (var toggle in board.toggles)
             toggle.isOn = false;
         board.Sliderdelay.value = 5;
